@@ -53,8 +53,8 @@ namespace Telerik.OpenAccess.Tools
             }
 
             // Debug lets exceptions escape to the runtime with no exit-code mapping; otherwise
-            // they are caught, printed and turned into exit code 2. RunCommand's own return value
-            // (0, 1 or 2 from HandleProblems) is discarded in the catching path.
+            // they are caught, printed and turned into exit code 2. Either way RunCommand's own
+            // return value (0, 1 or 2 from HandleProblems) becomes the exit code.
             int retcode = toolProps.Debug ? RunCommand() : RunCommandWithCatch();
 
             return retcode;
@@ -108,7 +108,7 @@ namespace Telerik.OpenAccess.Tools
         {
             try
             {
-                RunCommand();
+                return RunCommand();
             }
             catch (Exception exc)
             {
@@ -136,7 +136,6 @@ namespace Telerik.OpenAccess.Tools
                 } while (true);
                 return 2;
             }
-            return 0;
         }
 
         private int RunCommand()
