@@ -81,17 +81,11 @@ namespace Telerik.OpenAccess.Tools
         private static int cnt = 1;
 
         /// <summary>
-        /// Turns the CodeBase directory into a plain path: "file:\" is stripped, and a path without
-        /// a drive letter is taken as a UNC share.
+        /// Turns the CodeBase URI into the local path of its directory, UNC shares included.
         /// </summary>
         private string ObtainApplicationBase()
         {
-            string ab = Path.GetDirectoryName(GetType().Assembly.CodeBase);
-            if (ab.StartsWith(@"file:\", StringComparison.Ordinal))
-                ab = ab.Substring(6);
-            if ((String.Compare(ab.Substring(1, 1), ":") != 0))
-                ab = @"\\" + ab;
-            return ab;
+            return Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath);
         }
 
         private void CrossDomainRun()
