@@ -11,7 +11,7 @@ namespace Telerik.SalesDashboard.DAL
 	/// substitute a derived type that intercepts reads and writes to track loading and changes;
 	/// making a property non-virtual or sealing the class would stop that tracking.
 	/// </summary>
-	public class LargeEmployee
+	public class Employee
 	{
 		/// <summary>
 		/// Set by the loading code, not generated here; a new instance starts at zero until a value
