@@ -1,0 +1,8 @@
+using Telerik.SalesDashboard.DAL;
+
+namespace Telerik.SalesDashboard.Services.Repositories
+{
+    public interface ICustomerRepository : IRepository<Customer>
+    {
+    }
+}
