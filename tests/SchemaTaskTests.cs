@@ -10,7 +10,7 @@ namespace Tests
     {
         private const string Project = @"<Project xmlns='http://schemas.microsoft.com/developer/msbuild/2003' DefaultTargets='Schema'>
   <UsingTask TaskName='Telerik.OpenAccess.Tools.OpenAccessSchemaTool' AssemblyFile='TOOL/VSchema.exe' />
-  <PropertyGroup><Entry Condition=""'$(Entry)' == ''"">iso/Tests.dll</Entry></PropertyGroup>
+  <PropertyGroup><Entry Condition=""'$(Entry)' == ''"">iso/Telerik.SalesDashboard.Services.dll</Entry></PropertyGroup>
   <Target Name='Schema'>
     <OpenAccessSchemaTool Assembly='$(Entry)' ProjectReferences='ref.proj' Config='app.config' ConnectionId='Sales'
         DataDirectory='$(MSBuildProjectDirectory)/data' Create='$(Create)' Migrate='$(Migrate)' DatabaseCreate='$(DbCreate)'
@@ -26,7 +26,7 @@ namespace Tests
 
         private const string Reference = @"<Project xmlns='http://schemas.microsoft.com/developer/msbuild/2003' DefaultTargets='Build'>
   <Target Name='Build' Outputs='@(Built)'>
-    <ItemGroup><Built Include='BIN/xunit.abstractions.dll' /></ItemGroup>
+    <ItemGroup><Built Include='BIN/Telerik.SalesDashboard.DAL.dll;BIN/System.Linq.Dynamic.Core.dll' /></ItemGroup>
   </Target>
 </Project>";
 
@@ -35,7 +35,7 @@ namespace Tests
             string dir = Helpers.TempDir();
             Directory.CreateDirectory(Path.Combine(dir, "data"));
             Directory.CreateDirectory(Path.Combine(dir, "iso"));
-            File.Copy(Path.Combine(Helpers.Bin, "Tests.dll"), Path.Combine(dir, "iso", "Tests.dll"));
+            File.Copy(Path.Combine(Helpers.Bin, "Telerik.SalesDashboard.Services.dll"), Path.Combine(dir, "iso", "Telerik.SalesDashboard.Services.dll"));
             File.WriteAllText(Path.Combine(dir, "schema.proj"), Project.Replace("TOOL", Helpers.Tool));
             File.WriteAllText(Path.Combine(dir, "ref.proj"), Reference.Replace("BIN", Helpers.Bin));
             File.WriteAllText(Path.Combine(dir, "app.config"), "<configuration><connectionStrings><add name='Sales' connectionString='Data Source=|DataDirectory|/sales.db' /></connectionStrings></configuration>");
@@ -64,11 +64,11 @@ namespace Tests
             Assert.Contains("SQL script file generated containing database schema migration statements", output);
             Assert.Contains("SQL script executed on the database.", output);
 
-            File.WriteAllText(Path.Combine(dir, "add.sql"), "ALTER TABLE Widget ADD COLUMN Extra INT; ALTER TABLE Widget RENAME COLUMN Price TO Old;");
+            File.WriteAllText(Path.Combine(dir, "add.sql"), "ALTER TABLE CategoryDto ADD COLUMN Extra INT; ALTER TABLE CategoryDto RENAME COLUMN Description TO Old;");
             Assert.True(XBuild(dir, out output, "Exec=true", "Script=add.sql") == 0, output);
             Assert.True(XBuild(dir, out output, "Migrate=true", "Out=migrate.sql") == 0, output);
-            Assert.Contains("Column Widget.Extra is not mapped by class Tests.Widget", output);
-            Assert.Contains("ALTER TABLE [Widget] ADD COLUMN [Price] DECIMAL;", File.ReadAllText(Path.Combine(dir, "migrate.sql")));
+            Assert.Contains("Column CategoryDto.Extra is not mapped by class Telerik.SalesDashboard.Services.Dto.CategoryDto", output);
+            Assert.Contains("ALTER TABLE [CategoryDto] ADD COLUMN [Description] VARCHAR;", File.ReadAllText(Path.Combine(dir, "migrate.sql")));
 
             Assert.True(XBuild(dir, out output, "Dump=true", "Out=dump.sql") == 0, output);
             Assert.Contains("Extra INT", File.ReadAllText(Path.Combine(dir, "dump.sql")));

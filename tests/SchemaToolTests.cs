@@ -17,8 +17,6 @@ namespace Tests
         public int WidgetID { get; set; }
         public int PartID { get; set; }
         public short Count { get; set; }
-        /// <summary>Needs xunit.abstractions, so a copy of this assembly alone lacks a reference.</summary>
-        public Xunit.Abstractions.ITestOutputHelper Log { get; set; }
     }
 
     public class SchemaToolTests
@@ -88,10 +86,11 @@ namespace Tests
             Assert.Equal(1, Helpers.VSchema(dir, out output, "-create", "-nonsense", url));
             Assert.Contains("Unknown option '-nonsense'", output);
 
-            File.Copy(Input, Path.Combine(dir, "Tests.dll"));
-            Assert.True(Helpers.VSchema(dir, out output, "-create", url, "-assembly:Tests.dll") == 2, output);
+            File.Copy(Path.Combine(Helpers.Bin, "Telerik.SalesDashboard.Services.dll"), Path.Combine(dir, "Services.dll"));
+            Assert.True(Helpers.VSchema(dir, out output, "-create", url, "-assembly:Services.dll") == 2, output);
             Assert.Contains("are passed with '-reference'", output);
-            Assert.Equal(0, Helpers.VSchema(dir, out output, "-create", url, "-assembly:Tests.dll", "-reference:" + Path.Combine(Helpers.Bin, "xunit.abstractions.dll")));
+            Assert.Equal(0, Helpers.VSchema(dir, out output, "-create", url, "-assembly:Services.dll",
+                "-reference:" + Path.Combine(Helpers.Bin, "Telerik.SalesDashboard.DAL.dll"), "-reference:" + Path.Combine(Helpers.Bin, "System.Linq.Dynamic.Core.dll")));
         }
     }
 }

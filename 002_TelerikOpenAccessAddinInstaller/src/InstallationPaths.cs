@@ -85,10 +85,9 @@ namespace Telerik.OpenAccess.AddinInstaller
          string appPath = this.GetType().Assembly.Location;
          if (appPath != null)
          {
-            // Keeps the trailing backslash so that file names can be appended directly:
-            // "C:\Tool\sdk\x.dll" becomes "C:\Tool\sdk\". With no backslash in the path the result
-            // is empty, and the lookups below become relative to the current directory.
-            appPath = appPath.Substring(0, appPath.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+            // Keeps the trailing separator so that file names can be appended directly:
+            // "C:\Tool\sdk\x.dll" becomes "C:\Tool\sdk\", and "/opt/sdk/x.dll" becomes "/opt/sdk/".
+            appPath = appPath.Substring(0, appPath.LastIndexOfAny(new[] { '\\', '/' }) + 1);
          }
 
          string sdkpath = appPath + "Telerik.OpenAccess.SDK.dll";

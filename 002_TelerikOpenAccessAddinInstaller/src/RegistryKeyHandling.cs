@@ -128,8 +128,8 @@ namespace Telerik.OpenAccess.AddinInstaller
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0", "AlwaysShowExt", RegistryValueKind.String, "1"));
       // ",0" selects the first icon resource in the DLL.
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\DefaultIcon", "", RegistryValueKind.String, this.dsldirectory + "\\vs2010\\Telerik.Data.Dsl.DslPackage.dll,0"));
-      this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\Command", "", RegistryValueKind.String, "&quot;[VS2010DEVENV]&quot; /dde &quot;%1&quot;"));
-      this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\ddeexec", "", RegistryValueKind.String, "Open(&quot;%1&quot;)"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\Command", "", RegistryValueKind.String, "\"[VS2010DEVENV]\" /dde \"%1\""));
+      this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\ddeexec", "", RegistryValueKind.String, "Open(\"%1\")"));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\ddeexec\\Application", "", RegistryValueKind.String, "VisualStudio.10.0"));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + "\\.rlinq.1.0\\shell\\Open\\ddeexec\\Topic", "", RegistryValueKind.String, "system"));
     }
