@@ -65,7 +65,9 @@ namespace Telerik.OpenAccess
             if (type.Keys.Length == 1 && type.Keys[0].PropertyType == typeof(int) && (int)type.Keys[0].GetValue(entity, null) == 0)
             {
                 PropertyInfo key = type.Keys[0];
-                object max = SqliteDatabase.Command(Connection, "SELECT MAX([" + key.Name + "]) FROM [" + type.Table + "]").ExecuteScalar();
+                object max;
+                using (DbCommand command = SqliteDatabase.Command(Connection, "SELECT MAX([" + key.Name + "]) FROM [" + type.Table + "]"))
+                    max = command.ExecuteScalar();
                 int next = max is DBNull ? 0 : System.Convert.ToInt32(max, CultureInfo.InvariantCulture);
                 foreach (object pending in inserts.Where(i => i.GetType() == entity.GetType()))
                     next = Math.Max(next, (int)key.GetValue(pending, null));
@@ -113,7 +115,7 @@ namespace Telerik.OpenAccess
                     if (!snapshots.TryGetValue(entity, out old)) old = Values(type, entity);
                     Execute(transaction, "DELETE FROM [" + type.Table + "] WHERE " + KeyCondition(type, 0), KeyValues(type, old));
                     snapshots.Remove(entity);
-                    loaded[type.ClassType].Remove(Key(type, old));
+                    Instances(type).Remove(Key(type, old));
                 }
                 transaction.Commit();
             }
