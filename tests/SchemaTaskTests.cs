@@ -12,7 +12,7 @@ namespace Tests
   <UsingTask TaskName='Telerik.OpenAccess.Tools.OpenAccessSchemaTool' AssemblyFile='TOOL/VSchema.exe' />
   <PropertyGroup><Entry Condition=""'$(Entry)' == ''"">iso/Telerik.SalesDashboard.Services.dll</Entry></PropertyGroup>
   <Target Name='Schema'>
-    <OpenAccessSchemaTool Assembly='$(Entry)' ProjectReferences='ref.proj' Config='app.config' ConnectionId='Sales'
+    <OpenAccessSchemaTool Assembly='$(Entry)' ProjectReferences='ref.proj' References='Telerik.SalesDashboard.DAL' FWPath='lib' Config='app.config' ConnectionId='Sales'
         DataDirectory='$(MSBuildProjectDirectory)/data' Create='$(Create)' Migrate='$(Migrate)' DatabaseCreate='$(DbCreate)'
         ExecuteSql='$(Exec)' DumpSchema='$(Dump)' Direct='true' Output='$(Out)' OutputDir='$(MSBuildProjectDirectory)'
         CheckExtraColumn='true' ScriptName='$(Script)' Help='$(Help)'>
@@ -26,7 +26,7 @@ namespace Tests
 
         private const string Reference = @"<Project xmlns='http://schemas.microsoft.com/developer/msbuild/2003' DefaultTargets='Build'>
   <Target Name='Build' Outputs='@(Built)'>
-    <ItemGroup><Built Include='BIN/Telerik.SalesDashboard.DAL.dll;BIN/System.Linq.Dynamic.Core.dll' /></ItemGroup>
+    <ItemGroup><Built Include='BIN/System.Linq.Dynamic.Core.dll' /></ItemGroup>
   </Target>
 </Project>";
 
@@ -35,6 +35,8 @@ namespace Tests
             string dir = Helpers.TempDir();
             Directory.CreateDirectory(Path.Combine(dir, "data"));
             Directory.CreateDirectory(Path.Combine(dir, "iso"));
+            Directory.CreateDirectory(Path.Combine(dir, "lib"));
+            File.Copy(Path.Combine(Helpers.Bin, "Telerik.SalesDashboard.DAL.dll"), Path.Combine(dir, "lib", "Telerik.SalesDashboard.DAL.dll"));
             File.Copy(Path.Combine(Helpers.Bin, "Telerik.SalesDashboard.Services.dll"), Path.Combine(dir, "iso", "Telerik.SalesDashboard.Services.dll"));
             File.WriteAllText(Path.Combine(dir, "schema.proj"), Project.Replace("TOOL", Helpers.Tool));
             File.WriteAllText(Path.Combine(dir, "ref.proj"), Reference.Replace("BIN", Helpers.Bin));
@@ -44,9 +46,10 @@ namespace Tests
 
         private static int XBuild(string dir, out string output, params string[] properties)
         {
-            var args = new System.Collections.Generic.List<string> { "/nologo", "/v:n", "schema.proj" };
+            // Without Mono's path mapping, as the task runs in a plain build.
+            var args = new System.Collections.Generic.List<string> { "-u", "MONO_IOMAP", "xbuild", "/nologo", "/v:n", "schema.proj" };
             foreach (string p in properties) args.Add("/p:" + p);
-            return Helpers.Run(dir, "xbuild", out output, args.ToArray());
+            return Helpers.Run(dir, "env", out output, args.ToArray());
         }
 
         [Fact]

@@ -48,6 +48,11 @@ namespace Tests
             Assert.Equal(0L, Helpers.Scalar(db, "SELECT COUNT(Price) FROM Widget"));
             Assert.Equal(1L, Helpers.Scalar(db, "SELECT COUNT(*) FROM sqlite_master WHERE name = 'WidgetPart'"));
 
+            Helpers.Execute(db, "DROP TABLE WidgetPart; CREATE TABLE WidgetPart (WidgetID INT NOT NULL, PartID INT NOT NULL, PRIMARY KEY (WidgetID, PartID)); INSERT INTO WidgetPart VALUES (1, 2)");
+            Assert.Equal(0, Helpers.VSchema(dir, out output, "-migrate", "-direct", "-url:Data Source=" + db, "-assembly:" + Input));
+            Assert.Equal(1L, Helpers.Scalar(db, "SELECT COUNT(*) FROM WidgetPart WHERE Count = 0"));
+            Assert.True(Helpers.VSchema(dir, out output, "-migrate", "-checkNulls", "-url:Data Source=" + db, "-assembly:" + Input) == 0, output);
+
             Helpers.Execute(db, "DROP TABLE Widget; CREATE TABLE Widget (WidgetID VARCHAR PRIMARY KEY, Name VARCHAR, Price DECIMAL, Extra INT)");
             code = Helpers.VSchema(dir, out output, "-migrate", "-checkType", "-checkExtraColumns", "-url:Data Source=" + db, "-assembly:" + Input);
             Assert.True(code == 2, output);
@@ -63,12 +68,13 @@ namespace Tests
             Assert.Equal(0, Helpers.VSchema(dir, out output, "-databaseCreate", url, "-assembly:" + Input));
             Assert.True(File.Exists(db), output);
 
-            File.WriteAllText(Path.Combine(dir, "s.sql"), "CREATE TABLE T1 (A INT);\nINSERT INTO T1 VALUES (7);\n");
+            File.WriteAllText(Path.Combine(dir, "s.sql"), "CREATE TABLE T1 (A INT);\nCREATE TRIGGER A1 AFTER INSERT ON T1 BEGIN SELECT 1; END;\nINSERT INTO T1 VALUES (7);\n");
             Assert.Equal(0, Helpers.VSchema(dir, out output, "-executeSql", "-sqlScriptFile:s.sql", url, "-assembly:" + Input));
             Assert.Equal(7L, Helpers.Scalar(db, "SELECT SUM(A) FROM T1"));
 
             Assert.Equal(0, Helpers.VSchema(dir, out output, "-dumpSchema", "-file:dump.sql", url));
             Assert.Contains("CREATE TABLE T1 (A INT);", File.ReadAllText(Path.Combine(dir, "dump.sql")));
+            Assert.True(Helpers.VSchema(dir, out output, "-executeSql", "-sqlScriptFile:dump.sql", "-url:Data Source=" + Path.Combine(dir, "replay.sqlite"), "-assembly:" + Input) == 0, output);
         }
 
         [Fact]

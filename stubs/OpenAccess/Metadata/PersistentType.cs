@@ -87,11 +87,30 @@ namespace Telerik.OpenAccess.Metadata
         }
 
         /// <summary>
+        /// The literal of the type's default value, which SQLite needs as the DEFAULT of a NOT NULL
+        /// column that ALTER TABLE adds to a table with rows.
+        /// </summary>
+        public static string DefaultValue(Type type)
+        {
+            if (type == typeof(DateTime)) return "'0001-01-01 00:00:00'";
+            if (type == typeof(Guid)) return "'" + Guid.Empty + "'";
+            return type == typeof(string) ? "''" : "0";
+        }
+
+        /// <summary>
+        /// Whether the column may hold NULL: a nullable property that is not part of the key.
+        /// </summary>
+        public bool AllowsNull(PropertyInfo column)
+        {
+            return IsNullable(column.PropertyType) && !Keys.Contains(column);
+        }
+
+        /// <summary>
         /// The column definition used in CREATE TABLE and ALTER TABLE.
         /// </summary>
-        public static string ColumnDefinition(PropertyInfo column)
+        public string ColumnDefinition(PropertyInfo column)
         {
-            return "[" + column.Name + "] " + SqlType(column.PropertyType) + (IsNullable(column.PropertyType) ? "" : " NOT NULL");
+            return "[" + column.Name + "] " + SqlType(column.PropertyType) + (AllowsNull(column) ? "" : " NOT NULL");
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Telerik.OpenAccess.SPI
             string connectionString = ConnectionString(schemaProps);
             var dump = new StringBuilder();
             using (DbConnection connection = SqliteDatabase.Open(connectionString))
-            using (DbCommand command = SqliteDatabase.Command(connection, "SELECT sql FROM sqlite_master WHERE sql IS NOT NULL AND name NOT LIKE 'sqlite_%' ORDER BY type DESC, name"))
+            using (DbCommand command = SqliteDatabase.Command(connection, "SELECT sql FROM sqlite_master WHERE sql IS NOT NULL AND name NOT LIKE 'sqlite_%' ORDER BY CASE type WHEN 'table' THEN 0 WHEN 'index' THEN 1 WHEN 'view' THEN 2 ELSE 3 END, name"))
             using (DbDataReader reader = command.ExecuteReader())
             {
                 while (reader.Read())
@@ -159,7 +159,7 @@ namespace Telerik.OpenAccess.SPI
 
         private static string CreateTable(PersistentType type)
         {
-            var columns = type.Columns.Select(PersistentType.ColumnDefinition).ToList();
+            var columns = type.Columns.Select(type.ColumnDefinition).ToList();
             columns.Add("PRIMARY KEY (" + string.Join(", ", type.Keys.Select(k => "[" + k.Name + "]")) + ")");
             return "CREATE TABLE [" + type.Table + "] (\n    " + string.Join(",\n    ", columns) + "\n);\n";
         }
@@ -189,13 +189,14 @@ namespace Telerik.OpenAccess.SPI
                     string[] found;
                     if (!existing.TryGetValue(column.Name, out found))
                     {
-                        script.Append("ALTER TABLE [").Append(type.Table).Append("] ADD COLUMN [").Append(column.Name).Append("] ").Append(PersistentType.SqlType(column.PropertyType)).Append(";\n");
+                        script.Append("ALTER TABLE [").Append(type.Table).Append("] ADD COLUMN ").Append(type.ColumnDefinition(column))
+                            .Append(type.AllowsNull(column) ? "" : " DEFAULT " + PersistentType.DefaultValue(column.PropertyType)).Append(";\n");
                         continue;
                     }
                     string where = "Column " + type.Table + "." + column.Name;
                     if (checks.CheckType && !string.Equals(found[0], PersistentType.SqlType(column.PropertyType), StringComparison.OrdinalIgnoreCase))
                         problems.Add(new SchemaProblem(where + " has type " + found[0] + ", the class needs " + PersistentType.SqlType(column.PropertyType), false, "CheckType"));
-                    if (checks.CheckNulls && (found[1] == "0") != PersistentType.IsNullable(column.PropertyType))
+                    if (checks.CheckNulls && (found[1] == "0") != type.AllowsNull(column))
                         problems.Add(new SchemaProblem(where + (found[1] == "0" ? " allows NULL" : " is NOT NULL") + ", unlike its property", true, "CheckNulls"));
                     if (checks.CheckPK && (found[2] != "0") != type.Keys.Contains(column))
                         problems.Add(new SchemaProblem(where + (found[2] != "0" ? " is" : " is not") + " part of the primary key, unlike its property", false, "CheckPK"));

@@ -654,7 +654,7 @@ namespace Telerik.OpenAccess.Tools
                 fwpath = value;
                 // Ensures a trailing separator so an identity can be appended straight after it.
                 if (!fwpath.EndsWith("\\") && !fwpath.EndsWith("/"))
-                    fwpath += "\\";
+                    fwpath += Path.DirectorySeparatorChar;
             }
         }
 
