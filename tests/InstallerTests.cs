@@ -131,6 +131,7 @@ namespace Tests
             string registryValue = Path.Combine(root, "registry/LocalMachine/software/microsoft/visualstudio/9.0/installedproducts/telerik openaccess orm/values.xml");
             Assert.True(Helpers.Run(root, "bash", out output, InstallFixture.Script, root, "--setup", "install") == 0, output);
             Assert.True(File.Exists(schema));
+            Assert.Contains("Registry value written.", output);
             Assert.Contains("LogoID", File.ReadAllText(registryValue));
             Assert.True(File.Exists(Path.Combine(root, "sdk/IDEIntegrations/Microsoft Visual Studio 2005/addin/OpenAccessAddin80.addin")));
 
@@ -150,7 +151,7 @@ namespace Tests
             string root = Helpers.TempDir(), output;
             Helpers.Run(root, "bash", out output, InstallFixture.Script, root, "-bogus");
             Assert.Contains("Wrong argument: -bogus", output);
-            Assert.Contains(Path.Combine(root, "tmp") + "\\AddinInstaller.log", output);
+            Assert.Contains(Path.Combine(root, "tmp", "AddinInstaller.log"), output);
 
             string alone = Helpers.TempDir(), build = Path.Combine(Helpers.Bin, "../../../../002_TelerikOpenAccessAddinInstaller/src/bin/Debug/net48");
             foreach (string file in Directory.GetFiles(build))

@@ -86,7 +86,7 @@ namespace Telerik.OpenAccess.AddinInstaller
             {
                tempPath = Environment.GetEnvironmentVariable("temp");
             }
-            tempPath += "\\AddinInstaller.log";
+            tempPath += Path.DirectorySeparatorChar + "AddinInstaller.log";
             StreamWriter sw = File.CreateText(tempPath);
             sw.Write(result);
             sw.Close();

@@ -54,16 +54,10 @@ namespace Telerik.OpenAccess.AddinInstaller
     }
 
     /// <summary>
-    /// Deletes the value, or with wholeKey the key and everything below it.
+    /// Deletes the value.
     /// </summary>
     public void Remove(bool wholeKey)
     {
-      if (wholeKey)
-      {
-        this.Root().DeleteSubKeyTree(this.SubKey(), false);
-        Logger.AddInfo(this, "Registry key removed.");
-        return;
-      }
       using (RegistryKey key = this.Root().OpenSubKey(this.SubKey(), true))
       {
         if (key != null && key.GetValue(this.valueName) != null)

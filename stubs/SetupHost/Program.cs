@@ -30,7 +30,7 @@ namespace SetupHost
                 var run = (RunInstallerAttribute)Attribute.GetCustomAttribute(type, typeof(RunInstallerAttribute));
                 if (run == null || !run.RunInstaller) continue;
                 var installer = (Installer)Activator.CreateInstance(type);
-                installer.Context = new InstallContext(null, new[] { "/assemblypath=" + path });
+                installer.Context = new InstallContext(null, new[] { "/assemblypath=" + path, "LogToConsole=true" });
                 Console.WriteLine(args[0] + ": " + type.FullName);
                 if (args[0] == "install")
                 {
