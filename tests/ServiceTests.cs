@@ -143,6 +143,8 @@ namespace Tests
             Assert.Equal(50.0, Service(url).GetEmployeeYearTotalOrders(Nancy, new DateTime(2010, 2, 28)));
             Assert.Equal(0.0, Service(url).GetEmployeeTotalOrders(Fuller, new DateTime(2010, 1, 1), new DateTime(2010, 12, 31)));
             Assert.Equal(0.0, Service(url).GetEmployeeTotalOrdersPercent(Fuller));
+            Service(url).CreateEmployee(new EmployeeDto { LastName = "Untitled" });
+            Service(url).CreateOrder(new OrderDto { EmployeeID = 4, OrderDate = new DateTime(2010, 3, 1) });
             var totals = Service(url).GetEmployeesTotalOrders(new DateTime(2010, 1, 1), new DateTime(2010, 12, 31));
             Assert.Equal(new Dictionary<string, double> { { "Nancy Davolio", 60.0 }, { "Anne Dodsworth", 50.0 } }, totals);
         }
@@ -184,6 +186,7 @@ namespace Tests
                 Assert.Equal(3, client.ReadProducts().Count());
                 Assert.Equal("5", client.CreateOrder(new OrderDto { EmployeeID = 2, ShipCountry = "Spain" }));
                 Assert.Equal("Spain", client.ReadOrder("5").ShipCountry);
+                Assert.Throws<FaultException>(() => client.CreateCustomer(new CustomerDto { CompanyName = "Nameless one" }));
                 Assert.Equal(50.0, client.GetEmployeesTotalOrders(new DateTime(2010, 1, 1), new DateTime(2010, 12, 31))["Anne Dodsworth"]);
                 Assert.Equal(30.0, client.GetEmployeeTotalOrdersPercentByPeriod(Nancy, new DateTime(2010, 1, 1), new DateTime(2010, 2, 1))["RepData"][new DateTime(2010, 2, 1)]);
                 factory.Close();

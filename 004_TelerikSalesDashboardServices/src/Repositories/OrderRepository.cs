@@ -271,7 +271,7 @@ namespace Telerik.SalesDashboard.Services.Repositories
             employeeIDs = employeeIDs.Distinct().ToList();
             // Only employees whose Title is exactly "Sales Representative" are listed. Sales on
             // orders by other staff are skipped.
-            var employees = this.EmployeeRepository.GetAll().Where(resp => employeeIDs.Contains(resp.EmployeeID) && resp.Title.Equals("Sales Representative")).ToList();
+            var employees = this.EmployeeRepository.GetAll().Where(resp => employeeIDs.Contains(resp.EmployeeID) && resp.Title == "Sales Representative").ToList();
 
             foreach(var e in employees)
             {
