@@ -143,6 +143,11 @@ namespace Tests
             Assert.True(Helpers.Run(root, "bash", out output, InstallFixture.Script, root, "--setup", "uninstall") == 0, output);
             Assert.False(File.Exists(schema));
             Assert.False(File.Exists(Path.Combine(root, "vs10.0/Common7/IDE/ItemTemplates/CSharp/1033/EntityDiagrams.zip")));
+
+            Directory.Delete(Path.Combine(root, "vs10.0/Common7/IDE/ItemTemplates/VisualBasic"), true);
+            Assert.NotEqual(0, Helpers.Run(root, "bash", out output, InstallFixture.Script, root, "--setup", "install"));
+            Assert.Contains("Install Task throws exception", output);
+            Assert.False(File.Exists(schema));
         }
 
         [Fact]

@@ -106,8 +106,11 @@ namespace Tests
         [Fact]
         public void ProductLookups()
         {
-            string url = Seed();
-            Assert.Equal("Aniseed Syrup", Service(url).GetProductByID(2).ProductName);
+            string url = Seed(), open;
+            using (SalesDashboardService service = Service(url)) // WCF disposes each per-call service
+                Assert.Equal("Aniseed Syrup", service.GetProductByID(2).ProductName);
+            Helpers.Run(Helpers.Bin, "find", out open, "/proc/" + System.Diagnostics.Process.GetCurrentProcess().Id + "/fd", "-lname", url.Substring("Data Source=".Length));
+            Assert.Equal("", open);
             Assert.Null(Service(url).GetProductByID(9));
             Assert.Equal(new[] { 1, 3 }, Service(url).GetProductsByEmployeeAndCategory(1, 1).Select(p => p.ProductID));
             Assert.Equal(new[] { 1, 2 }, Service(url).GetProductsByEmployeeByPeriod(Nancy, new DateTime(2010, 1, 1), new DateTime(2010, 1, 31)).Select(p => p.ProductID));

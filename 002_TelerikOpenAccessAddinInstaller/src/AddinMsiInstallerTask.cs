@@ -13,8 +13,8 @@ namespace Telerik.OpenAccess.AddinInstaller
     {
         public override void Install(IDictionary stateSaver)
         {
-            // The real work runs before base.Install. Because the private Install swallows every
-            // exception, a failure here never aborts or rolls back setup.
+            // The real work runs before base.Install. The private Install logs a failure and
+            // rethrows it, so setup aborts and rolls back.
             Install();
             base.Install(stateSaver);
         }
@@ -65,9 +65,9 @@ namespace Telerik.OpenAccess.AddinInstaller
             }
             catch (Exception ex)
             {
-                // Errors are only logged, never rethrown, so the installer reports success even
-                // when a step fails.
+                // Errors are logged and rethrown, so setup fails and rolls back when a step fails.
                 Logger.AddError(this, "Install Task throws exception [" + ex + "]");
+                throw;
             }
             finally
             {

@@ -186,6 +186,7 @@ namespace Telerik.OpenAccess.AddinInstaller
          if (rk != null)
          {
             object o = rk.GetValue("InstallDir");
+            rk.Close();
             if (o != null)
             {
                this.visualStudio80Directory = o.ToString();
@@ -205,6 +206,7 @@ namespace Telerik.OpenAccess.AddinInstaller
          if (rk != null)
          {
             object o = rk.GetValue("InstallDir");
+            rk.Close();
             if (o != null)
             {
                this.visualStudio90Directory = o.ToString();
@@ -224,6 +226,7 @@ namespace Telerik.OpenAccess.AddinInstaller
          if (rk != null)
          {
             object o = rk.GetValue("InstallDir");
+            rk.Close();
             if (o != null)
             {
                this.visualStudio100Directory = o.ToString();

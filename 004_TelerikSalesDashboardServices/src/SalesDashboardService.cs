@@ -14,7 +14,7 @@ namespace Telerik.SalesDashboard.Services
 {
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
-    public class SalesDashboardService : ISalesDashboardService
+    public class SalesDashboardService : ISalesDashboardService, IDisposable
     {
         private IEntitiesModelUnitOfWork unitOfWork;
 
@@ -1062,6 +1062,16 @@ namespace Telerik.SalesDashboard.Services
         public List<string> GetRegions()
         {
             return this.EmployeeService.GetRegions();
+        }
+
+        /// <summary>
+        /// Disposes that unit of work; WCF calls it when it releases the per-call instance
+        /// </summary>
+        public void Dispose()
+        {
+            IDisposable disposableUow = this.unitOfWork as IDisposable;
+            if (disposableUow != null) { disposableUow.Dispose(); }
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

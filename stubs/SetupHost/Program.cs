@@ -1,8 +1,8 @@
 // Stand-in: the setup engine that runs an assembly's installer custom actions (Mono's installutil
 // leaves Installer.Context null and calls Install even for /u). Usage:
 //   mono SetupHost.exe install|uninstall|rollback <assembly>
-// install runs Install then Commit; the state Install saves is kept in <assembly>.InstallState for
-// a later uninstall or rollback.
+// install runs Install then Commit, or Rollback when Install fails; the state Install saves is kept
+// in <assembly>.InstallState for a later uninstall or rollback.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -34,7 +34,15 @@ namespace SetupHost
                 Console.WriteLine(args[0] + ": " + type.FullName);
                 if (args[0] == "install")
                 {
-                    installer.Install(state);
+                    try
+                    {
+                        installer.Install(state);
+                    }
+                    catch
+                    {
+                        installer.Rollback(state);
+                        throw;
+                    }
                     installer.Commit(state);
                 }
                 else if (args[0] == "uninstall")

@@ -164,7 +164,7 @@ namespace Telerik.OpenAccess.Tools
         {
             // Only the "WARNINGS" entry of the result is read; a null result, a missing list or an
             // empty list all yield exit code 0.
-            System.Collections.IList warnings = result == null ? null : result["WARNINGS"] as System.Collections.IList;
+            System.Collections.IList warnings = result != null && result.TryGetValue("WARNINGS", out object entry) ? entry as System.Collections.IList : null;
             if ((warnings == null) || (warnings.Count == 0)) return 0;
             int returnCode = 1; // return warning
             foreach (object error in warnings)
