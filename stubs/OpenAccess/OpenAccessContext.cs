@@ -232,7 +232,7 @@ namespace Telerik.OpenAccess
         private static object Convert(object value, Type type)
         {
             if (value == null || value is DBNull)
-                return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
+                return PersistentType.IsNullable(type) ? null : Activator.CreateInstance(type);
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (target.IsEnum)
                 return Enum.ToObject(target, value);
