@@ -30,7 +30,7 @@ namespace Telerik.OpenAccess.AddinInstaller
         private const String ShortcutDirectory = "Extensions\\Telerik\\OpenAccess\\OpenAccessVSExtensionDir";
         private const String ShortcutManifest = "Extensions\\Telerik\\OpenAccess\\OpenAccessVSExtensionDir\\extension.vsixmanifest.lnk";
         private const String ManifestFile = "\\vs2010\\extension.vsixmanifest";
-        private const String ShortcutPgkdef = "Extensions\\Telerik\\OpenAccess\\OpenAccessVSExtensionDir\\Telerik.Data.Dsl.DslPackage.pkgdef.lnk";
+        private const String ShortcutPkgdef = "Extensions\\Telerik\\OpenAccess\\OpenAccessVSExtensionDir\\Telerik.Data.Dsl.DslPackage.pkgdef.lnk";
         private const String PkgdefFile = "\\vs2010\\Telerik.Data.Dsl.DslPackage.pkgdef";
 
         private InstallationPaths paths;
@@ -65,7 +65,7 @@ namespace Telerik.OpenAccess.AddinInstaller
                 shortcut.TargetPath = paths.DslDirectory + DSLFile.ManifestFile;
                 shortcut.Save();
 
-                IWshShortcut shortcut2 = (IWshShortcut)shell.CreateShortcut(paths.VisualStudio100Directory + DSLFile.ShortcutPgkdef);
+                IWshShortcut shortcut2 = (IWshShortcut)shell.CreateShortcut(paths.VisualStudio100Directory + DSLFile.ShortcutPkgdef);
                 shortcut2.TargetPath = paths.DslDirectory + DSLFile.PkgdefFile;
                 shortcut2.Save();
 
@@ -103,7 +103,7 @@ namespace Telerik.OpenAccess.AddinInstaller
             {
                 System.IO.File.Delete(destFile);
             }
-            destFile = paths.VisualStudio100Directory + DSLFile.ShortcutPgkdef;
+            destFile = paths.VisualStudio100Directory + DSLFile.ShortcutPkgdef;
             if (System.IO.File.Exists(destFile))
             {
                 System.IO.File.Delete(destFile);
@@ -120,7 +120,7 @@ namespace Telerik.OpenAccess.AddinInstaller
             String destFile3 = paths.VisualStudio100Directory + DSLFile.CSRiaDestPath;
             String destFile4 = paths.VisualStudio100Directory + DSLFile.VBRiaDestPath;
             String destFile5 = paths.VisualStudio100Directory + DSLFile.ShortcutManifest;
-            String destFile6 = paths.VisualStudio100Directory + DSLFile.ShortcutPgkdef;
+            String destFile6 = paths.VisualStudio100Directory + DSLFile.ShortcutPkgdef;
 
             return (System.IO.File.Exists(destFile1) && System.IO.File.Exists(destFile2) && System.IO.File.Exists(destFile3) && System.IO.File.Exists(destFile4) && System.IO.File.Exists(destFile5) && System.IO.File.Exists(destFile6));
         }

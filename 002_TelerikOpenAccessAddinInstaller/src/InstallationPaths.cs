@@ -265,12 +265,12 @@ namespace Telerik.OpenAccess.AddinInstaller
       /// </summary>
       internal void InitSchema()
       {
-         string pattern = this.sdkDirectory + "\\IDEIntegrations\\Microsoft Visual Studio 2005\\schema\\";
-         if (!Directory.Exists(pattern))
+         string schemaDirectory = this.sdkDirectory + "\\IDEIntegrations\\Microsoft Visual Studio 2005\\schema\\";
+         if (!Directory.Exists(schemaDirectory))
          {
-            Logger.AddError(this, "Schema file directory ["+pattern+"] does not exists");
+            Logger.AddError(this, "Schema file directory ["+schemaDirectory+"] does not exists");
          }
-         this.SchemaFileDirectory = pattern;
+         this.SchemaFileDirectory = schemaDirectory;
       }
     }
 }

@@ -19,7 +19,7 @@ namespace Telerik.OpenAccess.AddinInstaller
     private readonly string vs90Root = Registry.LocalMachine + "\\Software\\Microsoft\\VisualStudio\\9.0";
     private readonly string vs100Root = Registry.LocalMachine + "\\Software\\Microsoft\\VisualStudio\\10.0";
     private const string vsLookInFoldersRoot = "\\AutomationOptions\\LookInFolders";
-    private const string vsSaveImportsRoot = "\\MSBuild\\SafeImports";
+    private const string vsSafeImportsRoot = "\\MSBuild\\SafeImports";
     private readonly string oaInstallDir = Registry.LocalMachine + "\\Software\\\\Telerik\\OpenAccess\\5.0\\";
     private readonly string vsAssemblyFolderRoot = Registry.LocalMachine + "\\Software\\Microsoft\\.NETFramework\\AssemblyFolders\\OpenAccess .NET";
     private readonly string dotnetAssemblyFolderExBin = Registry.LocalMachine + "\\Software\\Microsoft\\.NETFramework\\v2.0.50727\\AssemblyFoldersEx\\OpenAccess";
@@ -77,8 +77,8 @@ namespace Telerik.OpenAccess.AddinInstaller
       this.packagekeys.Add(new OpenAccessRegistryKey(this.vsAssemblyFolderRoot, "", RegistryValueKind.String, this.bindirectory));
       this.packagekeys.Add(new OpenAccessRegistryKey(this.dotnetAssemblyFolderExBin, "", RegistryValueKind.String, this.bindirectory));
       this.packagekeys.Add(new OpenAccessRegistryKey(this.dotnetAssemblyFolderExSdk, "", RegistryValueKind.String, this.sdkdirectory));
-      this.AddAddinComKeys("Telerik.OpenAccess.Sdk.Addin.Extender.OpenAccessProjectExtender", "Telerik.OpenAccess.Sdk.Addin.Extender.OpenAccessProjectExtender", "{0A8011C8-DF6B-41A3-A9EA-847173FCB164}");
-      this.AddAddinComKeys("Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80", "OpenAccessAddin80", "{0A8083C0-70CB-44E3-AF55-04CFCA5341B5}");
+      this.AddAddinComKeys(OpenAccessProjectExtender, OpenAccessProjectExtenderProgId, OpenAccessProjectExtenderGuid);
+      this.AddAddinComKeys(OpenAccessAddin80, OpenAccessAddin80ProgId, OpenAccessAddin80Guid);
     }
 
     /// <summary>
@@ -93,14 +93,14 @@ namespace Telerik.OpenAccess.AddinInstaller
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot.Name + "\\" + progid, "", RegistryValueKind.String, className));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot.Name + "\\" + progid + "\\CLSID", "", RegistryValueKind.String, guid));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot.Name + "\\CLSID\\" + guid, "", RegistryValueKind.String, className));
-      string str = Registry.ClassesRoot.Name + "\\CLSID\\" + guid + "\\InprocServer32";
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "", RegistryValueKind.String, "mscoree.dll"));
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "ThreadingModel", RegistryValueKind.String, "Both"));
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "Class", RegistryValueKind.String, className));
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "Assembly", RegistryValueKind.String, "Telerik.OpenAccess.SDK.AddIn"));
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "RuntimeVersion", RegistryValueKind.String, "v2.0.50727"));
+      string inprocServerKey = Registry.ClassesRoot.Name + "\\CLSID\\" + guid + "\\InprocServer32";
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "", RegistryValueKind.String, "mscoree.dll"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "ThreadingModel", RegistryValueKind.String, "Both"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "Class", RegistryValueKind.String, className));
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "Assembly", RegistryValueKind.String, "Telerik.OpenAccess.SDK.AddIn"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "RuntimeVersion", RegistryValueKind.String, "v2.0.50727"));
       // sdkdirectory ends with a backslash, so the file name is appended directly.
-      this.packagekeys.Add(new OpenAccessRegistryKey(str, "CodeBase", RegistryValueKind.String, this.sdkdirectory + "Telerik.OpenAccess.SDK.AddIn.dll"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(inprocServerKey, "CodeBase", RegistryValueKind.String, this.sdkdirectory + "Telerik.OpenAccess.SDK.AddIn.dll"));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot.Name + "\\CLSID\\" + guid + "\\ProgId", "", RegistryValueKind.String, progid));
       this.packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot.Name + "\\CLSID\\" + guid + "\\Implemented Categories\\{62C8FE65-4EBB-45E7-B440-6E39B2CDBF29}", "", RegistryValueKind.String, ""));
     }
@@ -157,10 +157,10 @@ namespace Telerik.OpenAccess.AddinInstaller
       this.packagekeys.Add(new OpenAccessRegistryKey(vsRoot + "\\Packages\\{0ADD78A1-1057-4ce2-ABB4-F7154F228E50}", "CodeBase", RegistryValueKind.String, this.sdkdirectory + "Telerik.OpenAccess.SDK.VSPackage.dll"));
       // Here the add-in folder is the value name and the data is empty, so each folder is one
       // named value.
-      this.packagekeys.Add(new OpenAccessRegistryKey(vsRoot + "\\AutomationOptions\\LookInFolders", this.addindirectory, RegistryValueKind.String, ""));
+      this.packagekeys.Add(new OpenAccessRegistryKey(vsRoot + vsLookInFoldersRoot, this.addindirectory, RegistryValueKind.String, ""));
       // Value "OpenAccess1" points at OpenAccess.targets under the MSBuild folder from
       // GetMsBuildDir.
-      this.packagekeys.Add(new OpenAccessRegistryKey(vsRoot + "\\MSBuild\\SafeImports", "OpenAccess1", RegistryValueKind.String, this.msbuilddirectory + "\\OpenAccess.targets"));
+      this.packagekeys.Add(new OpenAccessRegistryKey(vsRoot + vsSafeImportsRoot, "OpenAccess1", RegistryValueKind.String, this.msbuilddirectory + "\\OpenAccess.targets"));
     }
 
     /// <summary>
@@ -199,13 +199,13 @@ namespace Telerik.OpenAccess.AddinInstaller
     /// </summary>
     public bool CheckKeys(bool fix)
     {
-      bool flag = true;
+      bool allKeysOk = true;
       foreach (OpenAccessRegistryKey key in this.packagekeys)
       {
         if (!key.CheckKey(fix))
-          flag = false;
+          allKeysOk = false;
       }
-      return flag;
+      return allKeysOk;
     }
   }
 }
