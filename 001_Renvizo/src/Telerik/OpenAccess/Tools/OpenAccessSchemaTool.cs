@@ -250,8 +250,7 @@ namespace Telerik.OpenAccess.Tools
                 Log.LogMessage(MessageImportance.Normal, "*****" + v + "<<<");
                 foreach (string s in i.MetadataNames)
                 {
-                    string xxx = s + "=" + i.GetMetadata(s);
-                    Log.LogMessage(MessageImportance.Normal, xxx);
+                    Log.LogMessage(MessageImportance.Normal, s + "=" + i.GetMetadata(s));
                 }
             }
 
@@ -329,20 +328,20 @@ namespace Telerik.OpenAccess.Tools
         /// </summary>
         private List<string> referencedAssemblies()
         {
-            List<string> restypeNames = new List<string>();
+            List<string> assemblyPaths = new List<string>();
             // Add the locally referenced assemblies
             if (this.references != null)
             {
                 foreach (ITaskItem i in references)
-                    restypeNames.Add(MakeAbsolutePath(i));
+                    assemblyPaths.Add(MakeAbsolutePath(i));
             }
 
             // Add the assemblies built as a result of building the referenced projects
             if (projrefs != null)
             {
                 IBuildEngine bm = base.BuildEngine;
+                IDictionary globalProperties = new Hashtable();
                 IDictionary targetOutputs = new Hashtable();
-                IDictionary propsOverride = new Hashtable();
                 foreach (ITaskItem i in projrefs)
                 {
                     if (bm == null)
@@ -353,17 +352,17 @@ namespace Telerik.OpenAccess.Tools
                     string bfile = i.ItemSpec;
                     // The fourth argument receives the per-target outputs; the "Build" entry holds
                     // the built assemblies.
-                    if (!bm.BuildProjectFile(bfile, null, targetOutputs, propsOverride))
+                    if (!bm.BuildProjectFile(bfile, null, globalProperties, targetOutputs))
                     {
                         Log.LogError("SubProject " + bfile + " failed to build.", null, 0);
                         return null;
                     }
-                    else if (propsOverride.Count == 0)
+                    else if (targetOutputs.Count == 0)
                     {
                         Log.LogError("BuildProjectFile did not say what it did.", bfile, 0);
                         return null;
                     }
-                    var tgt = (ITaskItem[]) propsOverride["Build"];
+                    var tgt = (ITaskItem[]) targetOutputs["Build"];
                     if (tgt == null)
                         Log.LogWarning("Build metadata not given");
                     else
@@ -372,22 +371,22 @@ namespace Telerik.OpenAccess.Tools
                             string fl = MakeAbsolutePath(ft);
                             // Several referenced projects may produce the same output, so
                             // duplicates are skipped.
-                            if (!restypeNames.Contains(fl))
-                                restypeNames.Add(fl);
+                            if (!assemblyPaths.Contains(fl))
+                                assemblyPaths.Add(fl);
                         }
                     // Both dictionaries are reused for every project and must be emptied, or
                     // outputs of one project would carry into the next.
-                    propsOverride.Clear();
                     targetOutputs.Clear();
+                    globalProperties.Clear();
                 }
             }
             if (verbose > 1)
             {
                 LogInfo("Assemblies given:");
-                foreach (string ok in restypeNames)
-                    LogInfo("  " + ok);
+                foreach (string path in assemblyPaths)
+                    LogInfo("  " + path);
             }
-            return restypeNames;
+            return assemblyPaths;
         }
 
         public void LogInfo(string msg)
@@ -399,7 +398,7 @@ namespace Telerik.OpenAccess.Tools
 
         public void LogWarning(string msg, string hlp)
         {
-            BuildWarningEventArgs warning = new BuildWarningEventArgs(category, (string) null, (string) null,
+            BuildWarningEventArgs warning = new BuildWarningEventArgs(category, null, null,
                                                                       0, 0, 0, 0, msg, hlp, taskName);
             base.BuildEngine.LogWarningEvent(warning);
         }
@@ -447,7 +446,7 @@ namespace Telerik.OpenAccess.Tools
 
         public void LogError(string msg, string hlp, string file, int lineNumber)
         {
-            BuildErrorEventArgs error = new BuildErrorEventArgs(category, (string) null, file, lineNumber, 0,
+            BuildErrorEventArgs error = new BuildErrorEventArgs(category, null, file, lineNumber, 0,
                                                                 0, 0, msg, hlp, taskName);
             base.BuildEngine.LogErrorEvent(error);
             hasLoggedErrors = true;

@@ -155,7 +155,7 @@ namespace Telerik.OpenAccess.Tools
 						// Warnings are read by property name, not by type, so any object with a
 						// Message property works. Objects without one are logged through ToString
 						// as a plain warning.
-						string message = ILSchema.GetDynamicProperty(warning, "Message", (string)null);
+						string message = ILSchema.GetDynamicProperty(warning, "Message", null);
 						if (message == null)
 						{
 							LogWarning(warning.ToString(), null);
@@ -165,7 +165,7 @@ namespace Telerik.OpenAccess.Tools
 							// IsWarning defaults to true, so an entry is logged as an error only
 							// when it explicitly reports false.
 							bool isWarning = ILSchema.GetDynamicProperty(warning, "IsWarning", true);
-							string help = ILSchema.GetDynamicProperty(warning, "HelpKeyword", (string)null);
+							string help = ILSchema.GetDynamicProperty(warning, "HelpKeyword", null);
 
 							if (isWarning)
 							{
@@ -200,31 +200,31 @@ namespace Telerik.OpenAccess.Tools
 			  // ignored, and with none set nothing runs.
 			  if (execute)
               {
-				HandleResult((Dictionary<string, object>)schema.ExecuteScript(a, references, schemaProps, executionProps, this));
+				HandleResult(schema.ExecuteScript(a, references, schemaProps, executionProps, this));
               }
 			  else
               {
 			       if (dbCreate)
                    {
-					 HandleResult((Dictionary<string, object>)schema.CreateDatabase(a, references, schemaProps, dbCreateProps, this));
+					 HandleResult(schema.CreateDatabase(a, references, schemaProps, dbCreateProps, this));
                    } 
                    else
                    {
 			            if (create)
 			            {
-				          HandleResult((Dictionary<string, object>)schema.Create(a, references, schemaProps, schemaCreateProps, this));
+				          HandleResult(schema.Create(a, references, schemaProps, schemaCreateProps, this));
 			            }
 			            else
 			            {
 				          if (migrate)
 				          {
-                              HandleResult((Dictionary<string, object>)schema.Update(a, references, schemaProps, schemaUpdateProps, this));
+                              HandleResult(schema.Update(a, references, schemaProps, schemaUpdateProps, this));
 				          }
 				          else
 				          {
 				            if (dumpschema)
 				            {
-    			              HandleResult((Dictionary<string, object>)schema.DumpSchema(a, references, schemaProps, dumpProps, this));
+    			              HandleResult(schema.DumpSchema(a, references, schemaProps, dumpProps, this));
 				            }
 				          }
 			            }
