@@ -157,15 +157,13 @@ namespace Telerik.SalesDashboard.Services.Repositories
                 var repOrderList = new List<Order>();
                 foreach (var order in repMonthOrders)
                 {
-                    var order2 = order as Order;
-                    repOrderList.Add(order2);
+                    repOrderList.Add(order);
                 }
 
                 var allOrderList = new List<Order>();
                 foreach (var order in allMonthOrders)
                 {
-                    var order2 = order as Order;
-                    allOrderList.Add(order2);
+                    allOrderList.Add(order);
                 }
 
                 var repOrderDetails = this.OrderDetailRepository.GetOrderDetails(repOrderList.Select(o => o.OrderID));
@@ -213,7 +211,7 @@ namespace Telerik.SalesDashboard.Services.Repositories
             // Quarter start month: monthNum is the quarter number 1-4, and q + (q - 1) * 2 = 3q -
             // 2 gives months 1, 4, 7 and 10. For example, endDate in August gives (8 + 2) / 3 = 3,
             // then 3 + 4 = 7, so the quarter runs from 1 July to endDate inclusive.
-            var actualMonth = (int)monthNum + ((int)monthNum - 1) * 2;
+            var actualMonth = monthNum + (monthNum - 1) * 2;
             var startDate = new DateTime(endDate.Year, actualMonth, 1);
             var ordersToRemove = new List<Order>();
 
@@ -294,8 +292,7 @@ namespace Telerik.SalesDashboard.Services.Repositories
         {
             var total = orderDetails.Sum(o => Convert.ToDouble(o.UnitPrice) * Convert.ToDouble(o.Quantity));
             var discount = orderDetails.Sum(o => ((Convert.ToDouble(o.UnitPrice) * Convert.ToDouble(o.Quantity)) * Convert.ToDouble(o.Discount)/100));
-            var totalDiscount = total - discount;
-            return totalDiscount;
+            return total - discount;
         }
     }
 }
