@@ -158,7 +158,7 @@ namespace Tests
             Assert.Contains("Wrong argument: -bogus", output);
             Assert.Contains(Path.Combine(root, "tmp", "AddinInstaller.log"), output);
 
-            string alone = Helpers.TempDir(), build = Path.Combine(Helpers.Bin, "../../../../002_TelerikOpenAccessAddinInstaller/src/bin/Debug/net48");
+            string alone = Helpers.TempDir(), build = Path.Combine(Helpers.Bin, "../../../../src/Telerik/OpenAccess/AddinInstaller/bin/Debug/net48");
             foreach (string file in Directory.GetFiles(build))
                 File.Copy(file, Path.Combine(alone, Path.GetFileName(file)));
             Helpers.Run(alone, "bash", out output, "-c", "tmp=" + alone + " mono Telerik.OpenAccess.AddinInstaller.exe -showDialog");

@@ -9,7 +9,7 @@
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 root=$(mkdir -p "$1" && cd "$1" && pwd); shift
-build=${BUILD:-$here/../../002_TelerikOpenAccessAddinInstaller/src/bin/Debug/net48}
+build=${BUILD:-$here/../../src/Telerik/OpenAccess/AddinInstaller/bin/Debug/net48}
 setuphost=${SETUP_HOST:-$here/../SetupHost/bin/Debug/net48/SetupHost.exe}
 
 if [ ! -d "$root/sdk" ]; then
