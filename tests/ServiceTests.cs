@@ -65,7 +65,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// S1-S6: every CRUD operation of an entity, by the contract's names (Read{Plural}, Create{Singular}, ...).
+        /// Every CRUD operation of an entity, by the contract's names (Read{Plural}, Create{Singular}, ...).
         /// </summary>
         [Theory, MemberData(nameof(Entities))]
         public void CrudOperations(string singular, string plural, Func<int, IDtoWithKey> make, string field, string filter)

@@ -13,7 +13,7 @@ namespace Telerik.SalesDashboard.Services.Repositories
         /// <summary>
         /// The second argument is the category ID.
         /// </summary>
-        List<Product> GetProductsByEmployeeAndCategory(int employeeID, int categotyID);
+        List<Product> GetProductsByEmployeeAndCategory(int employeeID, int categoryID);
         /// <summary>
         /// The dates limit the orders whose products are returned.
         /// </summary>

@@ -17,10 +17,10 @@ namespace Telerik.SalesDashboard.Services.Repositories
         /// <summary>
         /// The products of the category that the employee's orders hold.
         /// </summary>
-        public List<Product> GetProductsByEmployeeAndCategory(int employeeID, int categotyID)
+        public List<Product> GetProductsByEmployeeAndCategory(int employeeID, int categoryID)
         {
             var orders = this.unitOfWork.GetAll<Order>().Where(o => o.EmployeeID == employeeID);
-            return this.GetProducts(orders).Where(p => p.CategoryID == categotyID).ToList();
+            return this.GetProducts(orders).Where(p => p.CategoryID == categoryID).ToList();
         }
 
         /// <summary>
